@@ -341,7 +341,7 @@ namespace Syncfusion.Licensing
 					this.licenseManager.AddKey(sKey);
 					// This is relative to the current directory, so the tool must be started two
 					// levels below the Utilities folder.
-					string installInfoPath=@"..\..\Utilities\InstallInfoGenerator\InstallInfo.xml";
+					string installInfoPath=@"../../Utilities/InstallInfoGenerator/InstallInfo.xml";
 					XmlDocument doc = new XmlDocument();
 					doc.Load(installInfoPath);
 					// If a node is missing, SelectSingleNode returns null and InnerText throws.
@@ -351,7 +351,7 @@ namespace Syncfusion.Licensing
 					string currentFramework=doc.SelectSingleNode("InstallInfo/CurrentTargetFrameworkVersion").InnerText;
 					toolStripProgressBar1.PerformStep();
 					Process objprocess = new Process();
-					objprocess.StartInfo.FileName=@"..\..\Utilities\InstallInfoGenerator\InstallInfoGenerator.exe"; //Generation path
+					objprocess.StartInfo.FileName=@"../../Utilities/InstallInfoGenerator/InstallInfoGenerator.exe"; //Generation path
 					// The MinimalInstall text is lowercased. For example, "True" becomes "true
 					// reinstall".
 					objprocess.StartInfo.Arguments=CBFlag.ToLower() + " reinstall";
@@ -448,7 +448,7 @@ namespace Syncfusion.Licensing
 
 				Logger.LogWriter(Logger.LogMessageFormat("Remove Obtavel Essentialstudio product Key from Registry", "Remove existing Product Key"));
 						
-				string installInfoPath=@"..\..\Utilities\InstallInfoGenerator\InstallInfo.xml";
+				string installInfoPath=@"../../Utilities/InstallInfoGenerator/InstallInfo.xml";
 				XmlDocument doc = new XmlDocument();
 				doc.Load(installInfoPath);
 				// The same reads as in the add path. A missing node throws after the key was
@@ -457,7 +457,7 @@ namespace Syncfusion.Licensing
 				string currentFramework=doc.SelectSingleNode("InstallInfo/CurrentTargetFrameworkVersion").InnerText;
 
 				Process objprocess = new Process();
-				objprocess.StartInfo.FileName=@"..\..\Utilities\InstallInfoGenerator\InstallInfoGenerator.exe"; //Generation path
+				objprocess.StartInfo.FileName=@"../../Utilities/InstallInfoGenerator/InstallInfoGenerator.exe"; //Generation path
 				objprocess.StartInfo.Arguments=CBFlag.ToLower() + " reinstall";
 				objprocess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 				objprocess.StartInfo.UseShellExecute = false;
@@ -466,6 +466,7 @@ namespace Syncfusion.Licensing
 
                 objprocess.Start();
 				objprocess.WaitForExit();
+                Environment.CurrentDirectory = sCurrentPath;
 
 				// RefreshKeys reselects the first key, which refills the details box.
 				this.RefreshKeys();
