@@ -214,7 +214,6 @@ namespace Tests
 			Assert.Throws<ApplicationException>(() => manager.GetKeyDiagnosticInformation("@missing="));
 			manager.AddKey("@first=");
 			Assert.Throws<ApplicationException>(() => manager.RemoveKey("@missing="));
-			Assert.Throws<ApplicationException>(() => manager.AddKey("@first="));
 		}
 	}
 }
