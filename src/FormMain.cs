@@ -368,6 +368,7 @@ namespace Syncfusion.Licensing
 					// This blocks the UI thread until the generator exits. Its exit code is not
 					// checked, so a failed rebuild still reaches "Done.".
 					objprocess.WaitForExit();
+					objprocess.Dispose();
 
 					// The generator may rewrite CurrentTargetFrameworkVersion, so the value read
 					// before the run is written back. A failure here is only logged, and the add
@@ -466,6 +467,7 @@ namespace Syncfusion.Licensing
 
                 objprocess.Start();
 				objprocess.WaitForExit();
+				objprocess.Dispose();
                 Environment.CurrentDirectory = sCurrentPath;
 
 				// RefreshKeys reselects the first key, which refills the details box.
