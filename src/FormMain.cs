@@ -347,14 +347,14 @@ namespace Syncfusion.Licensing
 					// If a node is missing, SelectSingleNode returns null and InnerText throws.
 					// The outer handler then shows the generic error after the key was already
 					// added.
-					string CBFlag=doc.SelectSingleNode("InstallInfo/EssentialStudios/MinimalInstall").InnerText;
+					string minimalInstall=doc.SelectSingleNode("InstallInfo/EssentialStudios/MinimalInstall").InnerText;
 					string currentFramework=doc.SelectSingleNode("InstallInfo/CurrentTargetFrameworkVersion").InnerText;
 					toolStripProgressBar1.PerformStep();
 					Process objprocess = new Process();
 					objprocess.StartInfo.FileName=@"../../Utilities/InstallInfoGenerator/InstallInfoGenerator.exe"; //Generation path
 					// The MinimalInstall text is lowercased. For example, "True" becomes "true
 					// reinstall".
-					objprocess.StartInfo.Arguments=CBFlag.ToLower() + " reinstall";
+					objprocess.StartInfo.Arguments=minimalInstall.ToLower() + " reinstall";
 					objprocess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 					objprocess.StartInfo.UseShellExecute = false;
 					objprocess.StartInfo.CreateNoWindow = true;
@@ -454,12 +454,12 @@ namespace Syncfusion.Licensing
 				doc.Load(installInfoPath);
 				// The same reads as in the add path. A missing node throws after the key was
 				// already removed.
-				string CBFlag=doc.SelectSingleNode("InstallInfo/EssentialStudios/MinimalInstall").InnerText;
+				string minimalInstall=doc.SelectSingleNode("InstallInfo/EssentialStudios/MinimalInstall").InnerText;
 				string currentFramework=doc.SelectSingleNode("InstallInfo/CurrentTargetFrameworkVersion").InnerText;
 
 				Process objprocess = new Process();
 				objprocess.StartInfo.FileName=@"../../Utilities/InstallInfoGenerator/InstallInfoGenerator.exe"; //Generation path
-				objprocess.StartInfo.Arguments=CBFlag.ToLower() + " reinstall";
+				objprocess.StartInfo.Arguments=minimalInstall.ToLower() + " reinstall";
 				objprocess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 				objprocess.StartInfo.UseShellExecute = false;
 				objprocess.StartInfo.CreateNoWindow = true;
